@@ -30,9 +30,7 @@ public class CameraDrag : MonoBehaviour {
 				startTime = Time.time;
 				break;
 			case TouchPhase.Moved:
-				// translate is never reset, so each Moved frame adds the running total again.
-				// Panning speeds up over one drag and carries into later drags.
-				translate -= new Vector3(touch.deltaPosition.x / touchModifier * Time.deltaTime, 0, 0);
+				translate = -new Vector3(touch.deltaPosition.x / touchModifier * Time.deltaTime, 0, 0);
 				transform.position +=  translate;
 				break;
 			case TouchPhase.Ended:

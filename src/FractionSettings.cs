@@ -178,6 +178,7 @@ public class FractionSettings : MonoBehaviour {
 
 
 	public void AddPlayerMineral(int m) {
+		mineral+=m;
 		SaveGame();
 	}
 

@@ -329,8 +329,7 @@ public class LandPartSettings : MonoBehaviour
             NumberMovesDelivery = 3;
             PlayerPrefs.SetInt("LPS_ID" + ID_Land.ToString() + "AtackEnemy", 0);
         }
-        // Writes "FirstStartGame", whereas the load checks in both classes read "FirstStart".
-        PlayerPrefs.SetString("FirstStartGame", "false");
+        PlayerPrefs.SetString("FirstStart", "false");
     }
 
     /// <summary>

@@ -48,6 +48,7 @@ public class TextHidden : MonoBehaviour
 	{
 		if(TimeSet < Time.time && GlobalHistory < TextHitorys.Length && !EndEpisode)
 		{
+			TextHitorys[GlobalHistory].T_History.gameObject.SetActive(false);
 			// An entry marked end saves the next index, hides the whole story object and stops
 			// further updates, so the next episode resumes from there on the next start.
 			if(TextHitorys[GlobalHistory].end)
@@ -57,9 +58,6 @@ public class TextHidden : MonoBehaviour
 				HistoryGO.SetActive(false);
 				EndEpisode = true;
 			}
-			// This still runs after an end entry, so the index is already one ahead and the
-			// following step advances it once more.
-			TextHitorys[GlobalHistory].T_History.gameObject.SetActive(false);
 			GlobalHistory ++;
 			SetTimeHistory();
 		}

@@ -77,7 +77,7 @@ public class UnitSettings : MonoBehaviour
 	public string Name_Research = string.Empty;
 
 
-	private AnimationControler AC;
+	private AIAnimation AC;
 	private float damagReal;
 	public float Armor = 0.95f;
 	public float StartHP = 100;
@@ -135,7 +135,7 @@ public class UnitSettings : MonoBehaviour
         UnitManagerScript = GameObject.Find("UnitManager").GetComponent<UnitManager>();
 		SIT =  GetComponent<ShotingInTarget>();
 		AIF =  GetComponent<AIFollow>();
-        AC = GetComponent<AnimationControler>();
+        AC = GetComponent<AIAnimation>();
 		
 		// StartHP is captured here so any HP set in the inspector becomes the full-health
 		// reference for the health bar and the smoke threshold.
@@ -199,9 +199,9 @@ public class UnitSettings : MonoBehaviour
 				}
 				else
 				{
-					// Once the wave counter reaches the wave count, enemies switch to the player's
-					// base for good, since ZahvatBase is never reset.
-					if(!ZahvatBase && WE.CountWave == WE.Wave.Length)
+					// Once the last wave has come, enemies switch to the player's base for good,
+					// since ZahvatBase is never reset.
+					if(!ZahvatBase && WE.CountWave + 1 == WE.SumCountWave)
 					{
 						AIF.Resume();
 						ZahvatBase = true;
@@ -505,8 +505,8 @@ public class UnitSettings : MonoBehaviour
             fractInfo.money -= 50;
 			fractInfo.SaveGame();
 			}
-            // The <= bound spawns abilityStudyC + 1 units, so the default of 1 gives two. All
-            // three slots use abilityStudyC.
+            // The <= bound spawns abilityStudyC + 1 units, so the default of 1 gives two. Slots 2
+            // and 3 use abilityStudyC2 and abilityStudyC3.
             for (int i = 0; i <= abilityStudyC; i++)
             {
                 GameObject abilityUnbit = Instantiate(abilitySet, new Vector3(transform.position.x, -15f, transform.position.z), Quaternion.identity) as GameObject;
@@ -533,7 +533,7 @@ public class UnitSettings : MonoBehaviour
             fractInfo.money -= 130;
 			fractInfo.SaveGame();
 			}
-            for (int i = 0; i <= abilityStudyC; i++)
+            for (int i = 0; i <= abilityStudyC2; i++)
             {
                 GameObject ability = Instantiate(abilitySet2, new Vector3(transform.position.x, -15f, transform.position.z), Quaternion.identity) as GameObject;
                 ability.GetComponent<UnitSettings>().FriendlyUnit = FriendlyUnit;
@@ -559,7 +559,7 @@ public class UnitSettings : MonoBehaviour
             fractInfo.money -= 200;
 			fractInfo.SaveGame();
 			}
-            for (int i = 0; i <= abilityStudyC; i++)
+            for (int i = 0; i <= abilityStudyC3; i++)
             {
                 GameObject ability = Instantiate(abilitySet3, new Vector3(transform.position.x, -15f, transform.position.z), Quaternion.identity) as GameObject;
                 ability.GetComponent<UnitSettings>().FriendlyUnit = FriendlyUnit;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShotingInTarget : MonoBehaviour {
+
+	public int IDRanks;
+	public UnitSettings Target;
+}
