@@ -123,6 +123,7 @@ public static class Scenes
 		main.GetComponent<TimeControls>().MC = main;
 		Camera radar = Camera("Radar", "Radar", 200);
 		radar.pixelRect = new Rect(Screen.width - 200, Screen.height - 200, 200, 200);
+		var ui = Obj("GUI", null, 0, 100, 0);
 		var ground = Obj("Ground", null, 0, -17, 0);
 		ground.layer = 8;
 		Box(ground, 400, false).size = new Vector3(400, 1, 400);
@@ -176,7 +177,6 @@ public static class Scenes
 		Box(pickup, 2, true);
 		pickup.AddComponent<GetHP>();
 
-		var ui = Obj("GUI", null, 0, 100, 0);
 		var clicker = ui.AddComponent<Clicker>();
 		clicker.F1 = fraction;
 		clicker.target = Obj("Target", ui.transform).transform;
