@@ -210,10 +210,13 @@ public static class Scenes
 		var lands = Enumerable.Range(1, 5).Select(i => Obj("Land" + i, null, i * 20 - 60, 0, 0)).ToArray();
 		var fractions = Enumerable.Range(1, 3).Select(i => Obj("Fraction_" + i).AddComponent<FractionSettings>()).ToArray();
 		var gui = Obj("GUIControlPanel");
-		Fill(gui.AddComponent<GUIControlPanel>(), gui.transform);
+		var panel = gui.AddComponent<GUIControlPanel>();
+		Fill(panel, gui.transform);
 		var control = gui.AddComponent<GUIControl>();
 		Fill(control, gui.transform);
-		control.Windows = new[] { gui.GetComponent<GUIControlPanel>().WindowsArmy };
+		control.Windows = new[] { panel.WindowsArmy };
+		foreach (var window in new[] { panel.WindowsMove, panel.WindowsBank, panel.WindowsNotArmy, panel.DWTalkFractions.Windows, control.WindowsVoited })
+			window.SetActive(false);
 		Camera main = Camera("MainCamera", "MainCamera", 50);
 		var select = main.gameObject.AddComponent<SelectMapPart>();
 		var tutorial = Obj("Tutorial").AddComponent<TutorialManager>();
