@@ -12,6 +12,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string scene = args.Length > 0 ? args[0] : "battle";
+		Console.WriteLine("PlayerPrefs: {0} ({1})", PlayerPrefs.Path, PlayerPrefs.GetString("FirstStart") == "false" ? "a saved game" : "first start");
 		tk2dTextMesh.Committed = t => Console.WriteLine("[{0,6:F1}] {1}/{2}: {3}", Time.time, t.transform.parent != null ? t.transform.parent.gameObject.name : "", t.gameObject.name, t.shown);
 		if (scene == "battle")
 		{

@@ -122,7 +122,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return self; } }
 		public bool activeInHierarchy { get { return self && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool live { get { return !destroyed && (transform.parent is null ? !asset : transform.parent.gameObject.live); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
@@ -199,7 +198,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public bool active { get { return gameObject.active; } set { gameObject.active = value; } }
+		public bool active { get { return gameObject.activeSelf; } set { gameObject.SetActive(value); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }

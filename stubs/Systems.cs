@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return touches.Length; } }
 		public static bool GetKeyUp(KeyCode key) { return key != KeyCode.None && key == keyUp; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		internal static void Clear()

@@ -39,6 +39,17 @@ public abstract class SceneTest : IDisposable
 		Host.Step();
 	}
 
+	/// <summary>The battle in the "Tutorial" scene, whose waves wait for the tutorial.</summary>
+	protected static TutorialManagerBattle Tutorial()
+	{
+		Scenes.Battle("Tutorial");
+		var tutorial = Get<TutorialManagerBattle>("Main");
+		tutorial.WE.enabled = false;
+		Host.Play();
+		Host.Step();
+		return tutorial;
+	}
+
 	protected static void Map()
 	{
 		Scenes.Map();

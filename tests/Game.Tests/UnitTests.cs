@@ -110,11 +110,7 @@ public class UnitTests : SceneTest
 	[Fact]
 	public void DestroyRemoveTargetAndTheTutorialsUnitSelection()
 	{
-		Scenes.Battle("Tutorial");
-		var tutorial = Get<TutorialManagerBattle>("Main");
-		tutorial.WE.enabled = false;
-		Host.Play();
-		Host.Step();
+		var tutorial = Tutorial();
 		tutorial.SetTutorial();
 		UnitSettings unit = Spawn(0, 0);
 		unit.TMB = tutorial;

@@ -76,11 +76,7 @@ public class WaveTests : SceneTest
 	[Fact]
 	public void BattleTutorialRunsItsStepsThenStartsTheWaves()
 	{
-		Scenes.Battle("Tutorial");
-		var tutorial = Get<TutorialManagerBattle>("Main");
-		tutorial.WE.enabled = false;
-		Host.Play();
-		Host.Step();
+		var tutorial = Tutorial();
 		Assert.True(tutorial.T1_1.activeSelf && !tutorial.T1_2.activeSelf);
 		Assert.Equal(0, Time.timeScale);
 		tutorial.SetTutorial();
@@ -96,11 +92,7 @@ public class WaveTests : SceneTest
 		Host.Run(8);
 		Assert.Equal("1/6", tutorial.WE.TextCountWave.shown);
 
-		Scenes.Battle("Tutorial");
-		tutorial = Get<TutorialManagerBattle>("Main");
-		tutorial.WE.enabled = false;
-		Host.Play();
-		Host.Step();
+		tutorial = Tutorial();
 		Assert.True(tutorial.WE.enabled);
 		Assert.False(tutorial.T1_1.activeSelf);
 	}
