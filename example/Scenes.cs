@@ -199,6 +199,7 @@ public static class Scenes
 		Box(slot, 4, false);
 		var turret = slot.AddComponent<TurretBuyBattle>();
 		turret.SB = Enumerable.Range(1, 2).Select(i => Obj("StudyBattle" + i, ui.transform).AddComponent<StudyBattle>()).ToArray();
+		foreach (var panel in turret.SB) panel.gameObject.SetActive(false);
 		Fill(turret, slot.transform);
 	}
 
