@@ -338,8 +338,8 @@ namespace UnityEngine
 		/// </summary>
 		public static void Step()
 		{
-			clock += Frame * Time.timeScale;
 			Time.deltaTime = Frame * Time.timeScale;
+			clock += Time.deltaTime;
 			Time.time = (float)clock;
 			foreach (var b in Scripts())
 				if (!b.started && b) { b.started = true; Send(b, "Start", null); }

@@ -156,8 +156,6 @@ namespace UnityEngine
 
 		/// <summary>The upper bound is excluded; with max at or below min, min comes back.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 
 	public static class Debug
