@@ -161,7 +161,7 @@ public class Clicker : MonoBehaviour {
 					{
 						SetUnit(0);
 					}else
-					if(F1.mineral - UnitSelectGamer[SetIndexUnit].Cost > 0)
+					if(F1.mineral - UnitSelectGamer[SetIndexUnit].Cost >= 0)
 					{
 						F1.AddPlayerMineral(-UnitSelectGamer[SetIndexUnit].Cost);
 

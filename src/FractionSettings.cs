@@ -362,9 +362,10 @@ public class FractionSettings : MonoBehaviour {
 				GUIControlPanel.ShowMove();
 				return;
 			}
+			remaining_attacks--;
 			LandPartSettings landPartSettings=Camera.main.gameObject.GetComponent<SelectMapPart>().SelectedLandSettings;
 			precent_atack(landPartSettings);
-			if (Random.Range(0,1000)<=precentWinMy) {
+			if (Random.Range(0,100)<=precentWinMy) {
 				landPartSettings.Fract=GetComponent<FractionSettings>();
 				landPartSettings.SetColors();
 				SetPoints(1);

@@ -84,6 +84,7 @@ public class PlantToUnit : MonoBehaviour {
 		transform.position = new Vector3(transform.position.x,-15,transform.position.z);
 		Fract = GameObject.Find("Fraction_1").GetComponent<FractionSettingsLite>();
 		UnitsAll = GameObject.Find("UnitManager").GetComponent<UnitManager>();
+		SetLevel();
 		
 		Acq_Time_Show = Acq_Time;
 		Acq_Time_Text.text = Acq_Time_Show.ToString();

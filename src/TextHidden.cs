@@ -57,6 +57,7 @@ public class TextHidden : MonoBehaviour
 				PlayerPrefs.SetInt("HistoryEpisode",GlobalHistory);
 				HistoryGO.SetActive(false);
 				EndEpisode = true;
+				return;
 			}
 			GlobalHistory ++;
 			SetTimeHistory();

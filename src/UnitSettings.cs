@@ -196,6 +196,7 @@ public class UnitSettings : MonoBehaviour
                      pos.y = - 15;
                      pos.z = WE.Hero.position.z + UnityEngine.Random.Range( -30, 30);
 					 AIF.target = pos;
+					 AIF.Resume();
 				}
 				else
 				{
@@ -235,11 +236,11 @@ public class UnitSettings : MonoBehaviour
 								}
 							 }
 							 // If nothing qualifies, BuildNetralMinDist still holds the previous
-							 // choice, so the unit can be sent back to it.
+							 // choice, so the unit can be sent back to it; with none, no target is set.
 							 lastObject = BuildNetralMinDist;
 							ZahvatBuild = true;
 					     AIF.Resume();
-							if(TypeUnit != TypeUnits.Tower && !AC.shoot)
+							if(TypeUnit != TypeUnits.Tower && !AC.shoot && lastObject != null)
 							{
 					     AIF.target = lastObject.transform.position; 
 							}
@@ -263,7 +264,7 @@ public class UnitSettings : MonoBehaviour
 						lastObject = BuildNetralMinDist;
 						ZahvatBuild = true;
 					    AIF.Resume();
-							if(TypeUnit != TypeUnits.Tower && !AC.shoot)
+							if(TypeUnit != TypeUnits.Tower && !AC.shoot && lastObject != null)
 							{
 					     AIF.target = lastObject.transform.position;
 							}
@@ -301,7 +302,7 @@ public class UnitSettings : MonoBehaviour
 							lastObject = BuildNetralMinDist;
 							 ZahvatBuild = true;
 					         AIF.Resume();
-							if(TypeUnit != TypeUnits.Tower)
+							if(TypeUnit != TypeUnits.Tower && lastObject != null)
 							{
 					        AIF.target = lastObject.transform.position; 
 							}
@@ -331,7 +332,7 @@ public class UnitSettings : MonoBehaviour
 							  lastObject = BuildNetralMinDist;
 							  ZahvatBuild = true;
 					          AIF.Resume();
-								if(TypeUnit != TypeUnits.Tower)
+								if(TypeUnit != TypeUnits.Tower && lastObject != null)
 								{
 					             AIF.target = lastObject.transform.position;
 								}

@@ -291,18 +291,19 @@ public class WaveEnemy : MonoBehaviour
 
         if (UnitManagerScript.BuildNeutral.Count != lastBuildNeutral)
         {
+            TextCountBuildNeutral.text = UnitManagerScript.BuildNeutral.Count.ToString();
             lastBuildNeutral = UnitManagerScript.BuildNeutral.Count;
+            TextCountBuildNeutral.Commit();
         }
 
-        // Victory needs all waves spawned and no enemy building left. Both end checks repeat every
-        // frame, and Resoult fills the dialog only once.
+        // Victory needs all waves spawned and no enemy building left; defeat is only checked without
+        // it. The checks repeat every frame, and Resoult fills the dialog only once.
         if ((CountWave + 1 == SumCountWave) && UnitManagerScript.BuildEnemy.Count == 0)
         {
             PlayerPrefs.SetString("PlayerAtackStatus", "WinAtack");
             Resoult(0);
         }
-
-        if ((UnitManagerScript.BuildMy.Count == 0))
+        else if ((UnitManagerScript.BuildMy.Count == 0))
         {
             PlayerPrefs.SetString("PlayerAtackStatus", "LostAtack");
             Resoult(0);

@@ -190,6 +190,15 @@ public class BattleTests : SceneTest
 		Assert.False(story.HistoryGO.activeSelf);
 		Assert.Equal(3, PlayerPrefs.GetInt("HistoryEpisode"));
 
+		PlayerPrefs.SetInt("HistoryEpisode", 0);
+		Battle();
+		story = Get<TextHidden>("Story");
+		story.TextHitorys[0].end = true;
+		Host.Run(5.1f);
+		Assert.False(shown(0) || shown(1) || shown(2));
+		Assert.Equal(1, story.GlobalHistory);
+		Assert.Equal(1, PlayerPrefs.GetInt("HistoryEpisode"));
+
 		PlayerPrefs.SetInt("HistoryEpisode", 15);
 		Battle();
 		Assert.Null(GameObject.Find("Story"));

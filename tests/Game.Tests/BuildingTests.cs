@@ -48,7 +48,7 @@ public class BuildingTests : SceneTest
 		Assert.True(hangar.gameObject.layer == 0 && hangar.PlaneEnemy.activeSelf && !hangar.PlaneMy.activeSelf);
 		Host.Run(5.5f);
 		Assert.Equal(20, fraction.StatMy.Mineral);
-		Assert.Equal(2, fraction.StatEnemy.Money);
+		Assert.Equal(4, fraction.StatEnemy.Money);
 		Assert.Equal(1480, mine.ResourceCountNow);
 		Assert.Equal(2, Manager.allUnitsListEnemySolder.Count);
 		Assert.Equal(2, hangar.ResourceCountNow);

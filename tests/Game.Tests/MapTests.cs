@@ -52,10 +52,18 @@ public class MapTests : SceneTest
 		Assert.Same(player, Land(2).Fract);
 		Assert.Equal(2, player._LandParts.Count);
 		Assert.False(Panel.DialogCapture_Info.activeSelf);
-		UnityEngine.Random.InitState(7);
+		Assert.Equal(0, player.remaining_attacks);
 		Mouse(0, 0);
-		player.capture_this_territory();
-		Assert.Same(Fraction(2), Land(3).Fract);
+		player.remaining_attacks = 20;
+		int wins = 0;
+		for (int i = 0; i < 20; i++)
+		{
+			Land(3).Fract = Fraction(2);
+			player.capture_this_territory();
+			if (Land(3).Fract == player) wins++;
+		}
+		Assert.InRange(wins, 6, 14);
+		Assert.Equal(0, player.remaining_attacks);
 	}
 
 	[Fact]

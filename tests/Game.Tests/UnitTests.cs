@@ -10,11 +10,14 @@ public class UnitTests : SceneTest
 	{
 		Battle();
 		GameObject neutral = GameObject.Find("HangarEnemy2");
-		Manager.BuildNeutral.Add(neutral);
+		Manager.BuildNeutral.Add(null);
 		UnitSettings enemy = Spawn(0, 40, false);
 		Host.Step();
 		Host.Step();
 		var follow = enemy.GetComponent<AIFollow>();
+		Assert.Empty(Host.Errors);
+		Manager.BuildNeutral[0] = neutral;
+		Host.Step();
 		Assert.Contains(enemy.gameObject, Manager.allUnitsListEnemySolder);
 		Assert.Contains(enemy.gameObject, Manager.allUnitsListEnemy);
 		Assert.Equal("enemy", enemy.tag);
@@ -30,6 +33,11 @@ public class UnitTests : SceneTest
 		Host.Step();
 		Assert.True(enemy.ZahvatBase);
 		Assert.Equal(Manager.BaseMy.transform.position, follow.target);
+
+		waves.ClearBatlleGameType = true;
+		UnitSettings hunter = Spawn(0, 40, false);
+		Host.Run(1);
+		Assert.True(hunter.transform.position.z < 35);
 	}
 
 	[Fact]
