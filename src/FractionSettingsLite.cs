@@ -280,13 +280,13 @@ public class FractionSettingsLite : MonoBehaviour
         mineral += mineral_plus;
         technology += technology_plus;
         money += money_plus;
-        int num = 0;
+        int armyUpkeep = 0;
         // Reads indices 0 to 11, so ArmyFraction.Unit must hold at least 12 entries.
         for (int i = 0; i <= 11; i++)
         {
-            num += ArmyFraction.Unit[i].maintenances.Army * ArmyFraction.Unit[i].CountUnits;
+            armyUpkeep += ArmyFraction.Unit[i].maintenances.Army * ArmyFraction.Unit[i].CountUnits;
         }
-        Army = army_plus - num;
+        Army = army_plus - armyUpkeep;
         counter++;
     }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -166,10 +165,10 @@ public class LandPartSettings : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        OAtackCount = GameObject.Find(base.gameObject.name + "/ArmyLandAttack");
+        OAtackCount = GameObject.Find(gameObject.name + "/ArmyLandAttack");
         if (OAtackCount != null)
         {
-            TAtackCount = GameObject.Find(base.gameObject.name + "/ArmyLandAttack/TextMesh").GetComponent<tk2dTextMesh>();
+            TAtackCount = GameObject.Find(gameObject.name + "/ArmyLandAttack/TextMesh").GetComponent<tk2dTextMesh>();
             OAtackCount.gameObject.SetActive(false);
         }
     }
@@ -203,17 +202,16 @@ public class LandPartSettings : MonoBehaviour
         NumberMovesDeliveryMinus();
         // Each entry of border_area needs a LandPartSettings; otherwise a null is added to the
         // list.
-        GameObject[] array = border_area;
-        foreach (GameObject obj in array)
+        foreach (GameObject area in border_area)
         {
-            border_area_LPS.Add(obj.GetComponent<LandPartSettings>());
+            border_area_LPS.Add(area.GetComponent<LandPartSettings>());
         }
         SetIconsDependingResource();
         SetColors();
         // Runs after SetColors, so the result is the same colour that SetColors already set.
         if (Fract.PlayerControl)
         {
-            base.gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
+            gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
         }
         SetArmyAttack();
     }
@@ -263,7 +261,7 @@ public class LandPartSettings : MonoBehaviour
             lerpUp = true;
         }
         lerpedColor = Color.Lerp(Fract.fraction_color, FractAtack.fraction_color, timelerp);
-        base.gameObject.GetComponent<tk2dSprite>().color = lerpedColor;
+        gameObject.GetComponent<tk2dSprite>().color = lerpedColor;
     }
 
     /// <summary>
@@ -280,7 +278,7 @@ public class LandPartSettings : MonoBehaviour
             {
                 AtackEnemy = false;
                 Fract = FractAtack;
-                base.gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
+                gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
                 NumberMovesDelivery = 3;
             }
         }
@@ -338,8 +336,8 @@ public class LandPartSettings : MonoBehaviour
     /// </summary>
     private void LoadGame()
     {
-        int @int = PlayerPrefs.GetInt("LPS_ID" + ID_Land.ToString());
-        Fract = GameObject.Find("Fraction_" + @int.ToString()).GetComponent<FractionSettings>();
+        int ownerId = PlayerPrefs.GetInt("LPS_ID" + ID_Land.ToString());
+        Fract = GameObject.Find("Fraction_" + ownerId.ToString()).GetComponent<FractionSettings>();
         food = PlayerPrefs.GetFloat("LPS_ID" + ID_Land.ToString() + "food", 0f);
         energy = PlayerPrefs.GetFloat("LPS_ID" + ID_Land.ToString() + "energy", 0f);
         mineral = PlayerPrefs.GetFloat("LPS_ID" + ID_Land.ToString() + "mineral", 0f);
@@ -430,9 +428,9 @@ public class LandPartSettings : MonoBehaviour
                 Fract.AddPlayerGold(Award_Money);
                 Fract.AddPlayerMineral(Award_mineral);
                 Fract.AddPlayerTechnology(Award_technology);
-                int num2 = PlayerPrefs.GetInt("WinnerCount", 0);
-                num2++;
-                PlayerPrefs.SetInt("WinnerCount", num2);
+                int winnerCount = PlayerPrefs.GetInt("WinnerCount", 0);
+                winnerCount++;
+                PlayerPrefs.SetInt("WinnerCount", winnerCount);
                 Fract.SaveGame();
             }
             if (PlayerAtackStatus == "LostAtack")
@@ -484,7 +482,7 @@ public class LandPartSettings : MonoBehaviour
 
     public void SetColors()
     {
-        base.gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
+        gameObject.GetComponent<tk2dSprite>().color = Fract.fraction_color;
     }
 
     public void SetCaptureSum()
@@ -500,31 +498,31 @@ public class LandPartSettings : MonoBehaviour
         if (!capital && !Base_food_b && !Base_energy_b && !Base_mineral_b && !Base_technology_b)
         {
             // The icon is placed 0.1 units lower on the z axis than the territory.
-            IconThisResource = (UnityEngine.Object.Instantiate(money_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(money_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (capital)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(capital_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(capital_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (Base_food_b)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(food_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(food_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (Base_energy_b)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(energy_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(energy_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (Base_mineral_b)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(mineral_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(mineral_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (Base_technology_b)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(technology_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(technology_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         if (!capital && Base_food_b && Base_energy_b && Base_mineral_b && Base_technology_b)
         {
-            IconThisResource = (UnityEngine.Object.Instantiate(rich_territory_em, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z - 0.1f), Quaternion.identity) as GameObject);
+            IconThisResource = Instantiate(rich_territory_em, new Vector3(transform.position.x, transform.position.y, transform.position.z - 0.1f), Quaternion.identity) as GameObject;
         }
         // Levels 2–5 enable the child named "rang_1" to "rang_4" on the icon; level 1 or less
         // shows no rank.
@@ -544,6 +542,6 @@ public class LandPartSettings : MonoBehaviour
         {
             Gizmos.color = Color.green;
         }
-        Gizmos.DrawSphere(base.transform.position, 20f);
+        Gizmos.DrawSphere(transform.position, 20f);
     }
 }
