@@ -136,9 +136,8 @@ public class WaveEnemy : MonoBehaviour
                 
         SoundManager.PlaySFX("Enemy", false, 0f, 1f, 1f, transform.position, null, SoundDuckingSetting.DoNotDuck, 0f, 1f);
         
-        int c = UnityEngine.Random.Range(1, 2);
         // One side is picked per wave, so all units of a wave come from the same side.
-        int d = UnityEngine.Random.Range(0, SideAttack.Length);
+        int side = UnityEngine.Random.Range(0, SideAttack.Length);
 
         float randomX  = 0;
         float randomZ = 0;
@@ -149,13 +148,13 @@ public class WaveEnemy : MonoBehaviour
             {
                 for (int j = 0; j <= Wave[CountWave].count[i]-1; j++)
                 {
-                    if (SideAttack[d] != null)
+                    if (SideAttack[side] != null)
                     {
                         // Random.Range with int bounds excludes the upper one, so indices 0..14
                         // are used and each SpawnEnemy needs at least 15 spawn points. X and Z
                         // come from separate picks, so a unit can land between two points.
-                        randomX = SideAttack[d].GetComponent<SpawnEnemy>().spawn[UnityEngine.Random.Range(0, 15)].gameObject.transform.position.x;
-                        randomZ = SideAttack[d].GetComponent<SpawnEnemy>().spawn[UnityEngine.Random.Range(0, 15)].gameObject.transform.position.z;
+                        randomX = SideAttack[side].GetComponent<SpawnEnemy>().spawn[UnityEngine.Random.Range(0, 15)].gameObject.transform.position.x;
+                        randomZ = SideAttack[side].GetComponent<SpawnEnemy>().spawn[UnityEngine.Random.Range(0, 15)].gameObject.transform.position.z;
                     }
                     else if (SideAttack[0] != null)
                     {
@@ -195,7 +194,6 @@ public class WaveEnemy : MonoBehaviour
 
     void Start()
     {      
-        int b = UnityEngine.Random.Range(1, 3);
         int level = 0;
         // Example: LevelMap 1 gives SumCountWave 7 and six playable waves, shown as "0/6".
         SumCountWave = LevelMap + 6;
@@ -222,9 +220,9 @@ public class WaveEnemy : MonoBehaviour
             {
                 // The upper bound is exclusive, giving indices 0..LevelFraction-2. For example,
                 // LevelFraction 6 picks from the first five entries of UnitLevelConformity.
-                b = UnityEngine.Random.Range(0, fractInfo.LevelFraction-1);
-                Wave[h].Unit[g] = UnitLevelConformity[b].gameObject;
-                Wave[h].count[g] = UnitLevelConformity[b].Count;
+                int unitIndex = UnityEngine.Random.Range(0, fractInfo.LevelFraction-1);
+                Wave[h].Unit[g] = UnitLevelConformity[unitIndex].gameObject;
+                Wave[h].count[g] = UnitLevelConformity[unitIndex].Count;
             }
         }
 
