@@ -455,10 +455,10 @@ public class FractionSettings : MonoBehaviour {
 		precentWinVrag=0;
 
 		if (go_LPS.Fract.LevelFraction>LevelFraction) {
-			precentWinVrag=100-(((float)(LevelFraction)/(float)(go_LPS.Fract.LevelFraction))/2)*100;
+			precentWinVrag=100-(((float)LevelFraction/go_LPS.Fract.LevelFraction)/2)*100;
 			precentWinMy=100-precentWinVrag;
 		} else {
-			precentWinMy=100-(((float)(go_LPS.Fract.LevelFraction)/(float)(LevelFraction))/2)*100;
+			precentWinMy=100-(((float)go_LPS.Fract.LevelFraction/LevelFraction)/2)*100;
 			precentWinVrag=100-precentWinMy;
 		}
 	}
@@ -473,10 +473,10 @@ public class FractionSettings : MonoBehaviour {
 		precentWinVrag=0;
 		
 		if (go_LPS.LevelFraction>LevelFraction) {
-			precentWinVrag=100-(((float)(LevelFraction)/(float)(go_LPS.LevelFraction))/2)*100;
+			precentWinVrag=100-(((float)LevelFraction/go_LPS.LevelFraction)/2)*100;
 			precentWinMy=100-precentWinVrag;
 		} else {
-			precentWinMy=100-(((float)(go_LPS.LevelFraction)/(float)(LevelFraction))/2)*100;
+			precentWinMy=100-(((float)go_LPS.LevelFraction/LevelFraction)/2)*100;
 			precentWinVrag=100-precentWinMy;
 		}
 	}
@@ -728,16 +728,16 @@ public class FractionSettings : MonoBehaviour {
 	/// allied.
 	/// </summary>
 	void SetFractDialog() {
-		bool temp=true;
+		bool alliedWithPlayers=true;
 		for (int i=0;i<=StatusFractions.Length-1;i++) {
 			if (StatusFractions[i].fract.PlayerControl==true) {
-				if (StatusFractions[i].union==false)  temp=false;
+				if (StatusFractions[i].union==false)  alliedWithPlayers=false;
 			}
 		}
 		GUIControlPanel.Close_DialogCapture_Info();
 		GUIControlPanel.Close_DialogUpdate_Info();
 		GUIControlPanel.Close_Panel_Info();
-		GUIControlPanel.Open_TalkFract(this,true,temp);
+		GUIControlPanel.Open_TalkFract(this,true,alliedWithPlayers);
 	}
 	
 

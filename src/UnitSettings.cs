@@ -360,7 +360,7 @@ public class UnitSettings : MonoBehaviour
 		damagReal = damage- (damage * (Armor / 100f));
 		if(damagReal > damage)
 		{
-			damagReal = (float)damage;
+			damagReal = damage;
 		}
 		HP = HP - damagReal;
 		
@@ -510,10 +510,10 @@ public class UnitSettings : MonoBehaviour
             // and 3 use abilityStudyC2 and abilityStudyC3.
             for (int i = 0; i <= abilityStudyC; i++)
             {
-                GameObject abilityUnbit = Instantiate(abilitySet, new Vector3(transform.position.x, -15f, transform.position.z), Quaternion.identity) as GameObject;
-                abilityUnbit.GetComponent<UnitSettings>().FriendlyUnit = FriendlyUnit;
+                GameObject abilityUnit = Instantiate(abilitySet, new Vector3(transform.position.x, -15f, transform.position.z), Quaternion.identity) as GameObject;
+                abilityUnit.GetComponent<UnitSettings>().FriendlyUnit = FriendlyUnit;
 				// Spawned units are marked so their destruction is not reported to the army.
-				abilityUnbit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
+				abilityUnit.GetComponent<UnitSettings>().DestroyInfoToArmy = false;
             }
 			if(FriendlyUnit)
 			{
